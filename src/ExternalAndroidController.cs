@@ -36,7 +36,9 @@ public class ExternalAndroidController : MonoBehaviour
         //送审包
         SHENHEBAO,
         //推广包
-        GUANGGAOBAO
+        GUANGGAOBAO,
+        //黑包
+        HEIBAO
     }
     [HideInInspector] public static AndroidJavaObject s_jo;
     private string CompanyName;

@@ -1,4 +1,3 @@
-using Evdevan_Basics;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

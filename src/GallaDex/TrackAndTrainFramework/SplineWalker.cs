@@ -363,7 +363,7 @@ namespace GallaDex.TrackAndTrainFramework
 								} 
 							}
 
-							if (dataOn.oneTwoState == DataOnTrainBlock.OneTwoState.starStationFromSXAlternative) {
+							if (dataOn.oneTwoState == DataOnTrainBlock.OneTwoState.oneTwoStateGoDX) {
 
 								// Reverses only when the path's first node is more than 10 units
 								// away, i.e. not at the train's end.

@@ -5,11 +5,11 @@ namespace GallaDex.TrackAndTrainFramework
 	/// <summary>
 	/// Tile slot for laying a track piece; it starts empty.
 	/// </summary>
-	public class GallaDexUtil : MonoBehaviour {
+	public class BBOnCreateBaseController : MonoBehaviour {
 
 		public GameObject tilePrefab;
 
-		public bool	isEmty = true;
+		public bool	isEmpty = true;
 
 	}
 }
