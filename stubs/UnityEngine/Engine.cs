@@ -45,6 +45,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, asset, scene, key, time and preference: a fresh engine.</summary>
         public static void Reset()
         {
+            foreach (GameObject root in roots.ToArray()) DestroyNow(root);
             roots.Clear(); toDestroy.Clear(); routines.Clear(); invokes.Clear(); pendingStart.Clear();
             assets.Clear(); buildList.Clear(); keysDown.Clear(); pendingLoads.Clear(); Log.Clear();
             assetDepth = 0; frame = 0; loadingDepth = 0; sceneToLoad = null;
@@ -144,7 +145,8 @@ namespace UnityEngine
         static void Report(Exception ex)
         {
             if (ex is TargetInvocationException t && t.InnerException != null) ex = t.InnerException;
-            Write(ex.GetType().Name + ": " + ex.Message + "\n" + ex.StackTrace, true);
+            string trace = string.Join("\n", (ex.StackTrace ?? "").Split('\n').Where(l => !l.TrimStart().StartsWith("at System.")).Take(3));
+            Write(ex.GetType().Name + ": " + ex.Message + "\n" + trace.TrimEnd(), true);
         }
 
         /// <summary>Runs Awake on the active objects of go's subtree that have not had it, and queues their Start.</summary>
@@ -292,8 +294,11 @@ namespace UnityEngine
         }
 
         // ---------------- input ----------------
-        /// <summary>The active object with that name, or null.</summary>
-        public static GameObject Find(string name) { return GameObject.Find(name); }
+        /// <summary>The active objects with that name, in the order Find meets them.</summary>
+        public static List<GameObject> FindAll(string name)
+        {
+            return roots.ToArray().SelectMany(r => r.Walk(true)).Where(g => g.name == name).ToList();
+        }
 
         internal static bool IsUi(GameObject g)
         {

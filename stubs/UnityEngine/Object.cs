@@ -100,6 +100,12 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t) return t;
             return default(T);
         }
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in components) if (c is T t) list.Add(t);
+            return list.ToArray();
+        }
         public T GetComponentInChildren<T>()
         {
             foreach (GameObject go in Walk(true)) foreach (Component c in go.components) if (c is T t) return t;

@@ -184,6 +184,7 @@ namespace GallaDex.TrackAndTrainFramework
                     for (int i = 0; i < newContainer.Length; i++) {
                         OnMouseEventController trackPart = newContainer[i];
                         trackPart.transform.GetComponent<SpriteRenderer>().sprite = defaultSpriteOnTrackContainer;
+                        trackPart.GetComponent<BBOnCreateBaseController>().isEmpty = true;
                     }
                     break;
                 case "ButtonMainMenu":
