@@ -20,14 +20,30 @@ public static class Pieces
 
     static Pieces()
     {
-        for (int turn = 0; turn < 2; turn++) { int t = turn; Add("rail_" + t, () => Straight("rail_" + t, t)); }
-        for (int turn = 0; turn < 4; turn++) { int t = turn; Add("curve_" + t, () => Curve("curve_" + t, t)); }
+        Turns("rail", 2, Straight);
+        Turns("curve", 4, Curve);
         Add("trainRed_train", () => Train("trainRed_train"));
         foreach (string locked in LockedTrains) Add(locked, () => Train(locked));
         Add("car", Car);
+        Turns("station", 2, Station);
+        Turns("levelCrossing", 2, LevelCrossing);
+        Turns("railTunnel", 2, Straight);
+        Turns("railEnd", 4, End);
+        Turns("railSwich", 4, (n, t) => Switch(n, t, false));
+        Turns("railSwichInverse", 4, (n, t) => Switch(n, t, true));
+        Add("railCross", FlatCrossing);
+        Turns("railDoubleToOne", 4, OneTwo);
+        Turns("railDouble", 2, DoubleTrack);
+        Add("railOverPass", OverPass);
     }
 
     static void Add(string name, Func<GameObject> build) { pieces.Add((name, build)); Palette.Add(name); }
+
+    /// <summary>One piece for each of the first count quarter turns, named with the turn after the only '_'.</summary>
+    static void Turns(string name, int count, Func<string, int, GameObject> build)
+    {
+        for (int turn = 0; turn < count; turn++) { int t = turn; Add(name + "_" + t, () => build(name + "_" + t, t)); }
+    }
 
     static GameObject Obj(string name, Transform parent = null, string tag = null) { return Host.Obj(name, parent, tag); }
 
@@ -188,6 +204,124 @@ public static class Pieces
     {
         GameObject root = Block("car", 0);
         Obj("carBody", root.transform).AddComponent<MeshRenderer>();
+        return root;
+    }
+
+    static GameObject Station(string name, int turns)
+    {
+        GameObject root = Straight(name, turns);
+        root.GetComponentInChildren<pathNodes>().isRailStation = true;
+        return root;
+    }
+
+    static GameObject LevelCrossing(string name, int turns)
+    {
+        GameObject root = Straight(name, turns);
+        root.GetComponentInChildren<pathNodes>().isRoadCrossBlock = true;
+        BBRailBarriersController barriers = root.AddComponent<BBRailBarriersController>();
+        barriers.barrierAnim_1 = Obj("barrier_1", root.transform).AddComponent<Animator>();
+        barriers.barrierAnim_2 = Obj("barrier_2", root.transform).AddComponent<Animator>();
+        return root;
+    }
+
+    /// <summary>Turn 0 is open to the south; the track ends short of the north edge.</summary>
+    static GameObject End(string name, int turns)
+    {
+        GameObject root = Block(name, turns);
+        Path(root.transform, "path", Line(South, new Vector3(0, 0, H - 4), 5)).isRailEndBlock = true;
+        return root;
+    }
+
+    static void Mark(pathNodes path, int node, bNode.SwitchBlockSwitchSideType type)
+    {
+        path.transform.Find("node (" + node + ")").GetComponent<bNode>().switchBlockSwitchSideType = type;
+    }
+
+    /// <summary>Turn 0 is entered from the south; it goes on north, or turns east (west when inverse).</summary>
+    static GameObject Switch(string name, int turns, bool inverse)
+    {
+        GameObject root = Block(name, turns);
+        pathNodes ahead = Path(root.transform, "pathGoAhead", Line(South, North, 5));
+        float side = inverse ? -1 : 1;
+        Vector3[] arc = Arc(new Vector3(side * H, 0, -H), H, inverse ? 0 : 180, inverse ? 90 : -90, 7);
+        pathNodes turn = Path(root.transform, "pathGoTurn", arc);
+        turn._nodeSwitchMode = BBRotateRailSwitch.SwitchState.GoTurn;
+        Mark(ahead, 0, bNode.SwitchBlockSwitchSideType.switchSide);
+        Mark(turn, 0, bNode.SwitchBlockSwitchSideType.switchSide);
+        Mark(ahead, 4, bNode.SwitchBlockSwitchSideType.aloneStraight);
+        Mark(turn, 6, bNode.SwitchBlockSwitchSideType.aloneTurn);
+
+        root.AddComponent<Animator>();
+        BBRotateRailSwitch control = root.AddComponent<BBRotateRailSwitch>();
+        control.isInverseSwitch = inverse;
+        control.imageGoAhead = Host.MakeSprite("switchGoAhead");
+        control.imageGoTurn = Host.MakeSprite("switchGoTurn");
+        control.imageGoTurnInverse = Host.MakeSprite("switchGoTurnInverse");
+        control.controlCanvas = Obj("SwitchCanvas", root.transform).AddComponent<Canvas>();
+        Image button = Host.Picture("ButtonSwitch", control.controlCanvas.transform, new Vector3(0, 5, 0), control.imageGoAhead);
+        button.gameObject.AddComponent<Button>().onClick.AddPersistentListener(control, "goyRailSwitchButton", button.gameObject);
+        return root;
+    }
+
+    /// <summary>Paths named Oriz (west-east) and Vert (south-north) cross in the middle.</summary>
+    static GameObject FlatCrossing()
+    {
+        GameObject root = Block("railCross", 0);
+        pathNodes oriz = Path(root.transform, "pathOriz", Line(new Vector3(-H, 0, 0), East, 5));
+        pathNodes vert = Path(root.transform, "pathVert", Line(South, North, 5));
+        foreach (int end in new[] { 0, 4 })
+        {
+            oriz.transform.Find("node (" + end + ")").GetComponent<bNode>().crossStrightRailDirection = bNode.CrossStrightRailDirection.Horizontal;
+            vert.transform.Find("node (" + end + ")").GetComponent<bNode>().crossStrightRailDirection = bNode.CrossStrightRailDirection.Vertical;
+        }
+        return root;
+    }
+
+    const float Gauge = 8;
+
+    /// <summary>Turn 0: one track at the south edge parts into _DX (east) and _SX (west) tracks at the north edge.</summary>
+    static GameObject OneTwo(string name, int turns)
+    {
+        GameObject root = Block(name, turns);
+        DataOnTrainBlock data = root.GetComponent<DataOnTrainBlock>();
+        foreach (var (pathName, x, alone) in new[] { ("path_DX", Gauge, bNode.SwitchBlockSwitchSideType.OneTwoAloneDX), ("path_SX", -Gauge, bNode.SwitchBlockSwitchSideType.OneTwoAloneSX) })
+        {
+            Vector3[] points = Line(South, new Vector3(x, 0, H), 5);
+            points[1] = new Vector3(0, 0, -H / 2);
+            pathNodes path = Path(root.transform, pathName, points);
+            path.isRailSwitchBlockOneTwo = true;
+            Mark(path, 0, bNode.SwitchBlockSwitchSideType.switchSideOneTwo);
+            Mark(path, 4, alone);
+        }
+        data.isDoubleToOneController = true;
+        data.DX_Anim = Obj("gate_DX", root.transform).AddComponent<Animator>();
+        data.SX_Anim = Obj("gate_SX", root.transform).AddComponent<Animator>();
+        data.OneTwoImageDXVert = Host.MakeSprite("oneTwoDXVert");
+        data.OneTwoImageSXVert = Host.MakeSprite("oneTwoSXVert");
+        data.OneTwoImageDXHoriz = Host.MakeSprite("oneTwoDXHoriz");
+        data.OneTwoImageSXHoriz = Host.MakeSprite("oneTwoSXHoriz");
+        Image button = Host.Picture("ButtonOneTwo", root.transform, new Vector3(0, 5, 0));
+        button.gameObject.AddComponent<Button>().onClick.AddPersistentListener(data, "gotChangeOneTwoSwitch");
+        return root;
+    }
+
+    /// <summary>Two tracks side by side, Gauge either side of the middle.</summary>
+    static GameObject DoubleTrack(string name, int turns)
+    {
+        GameObject root = Block(name, turns);
+        foreach (float x in new[] { Gauge, -Gauge })
+            Path(root.transform, "path" + x, Line(new Vector3(x, 0, -H), new Vector3(x, 0, H), 5)).isRailDoubleSimple = true;
+        return root;
+    }
+
+    /// <summary>A west-east track below a south-north one that rises over it.</summary>
+    static GameObject OverPass()
+    {
+        GameObject root = Block("railOverPass", 0);
+        Path(root.transform, "pathLow", Line(new Vector3(-H, 0, 0), East, 5)).isRailOverPassCross = true;
+        Vector3[] high = Line(South, North, 5);
+        high[1].y = 3; high[2].y = 6; high[3].y = 3;
+        Path(root.transform, "pathHigh", high).isRailOverPassCross = true;
         return root;
     }
 }

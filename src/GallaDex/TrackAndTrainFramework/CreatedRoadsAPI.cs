@@ -1799,6 +1799,7 @@ namespace GallaDex.TrackAndTrainFramework
                         {
 
                             walker.GetComponent<SplineWalker>().allLocomotorVagonsList.Add(VehiclesListWagon[i]);
+                            walker.GetComponent<SplineWalker>().locomotorHasVagons = true;
                         }
                     }
 
