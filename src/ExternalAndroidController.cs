@@ -102,6 +102,7 @@ public class ExternalAndroidController : MonoBehaviour
 
         //第一次运行操作
         StartCoroutine(TestFirstOpen());
+        StartCoroutine(NTController());
     }
 
 

@@ -28,7 +28,7 @@ public class GameSceneInit : MonoBehaviour
 
         slider.value = 0;
         yield return new WaitForSeconds(1);
-        async = SceneManager.LoadSceneAsync(1);
+        async = SceneManager.LoadSceneAsync(loadSceneName);
 
         // GameTimeController.Init reads G_gameType, so the switch must be fetched before it.
         ExternalAndroidController.Inter.Init();
@@ -51,7 +51,7 @@ public class GameSceneInit : MonoBehaviour
     }
     public static void LoadScene(string sceneName)
     {
-        // Only stores the name, then opens the Load scene.
+        // Stores the name that StartCont loads, then opens the Load scene.
         loadSceneName = sceneName;
         SceneManager.LoadScene("Load");
     }

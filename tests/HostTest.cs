@@ -5,7 +5,11 @@ using Xunit;
 /// <summary>Tests that play the game through the example host's scenes, as a player would.</summary>
 public abstract class HostTest : EngineTest
 {
-    protected HostTest() { Host.Setup(); }
+    protected HostTest()
+    {
+        GameSceneInit.loadSceneName = "MainMenu";
+        Host.Setup();
+    }
 
     /// <summary>Starts in the Load scene and waits for the main menu.</summary>
     protected void StartGame()

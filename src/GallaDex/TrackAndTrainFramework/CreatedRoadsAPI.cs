@@ -233,6 +233,10 @@ namespace GallaDex.TrackAndTrainFramework
                 case TrackTypeAPI.KartTrack:
                     searchString = CreatedRoadsAPI.namePrefixKartTrack;
                 break;
+
+                case TrackTypeAPI.RailAndRoad:
+                    searchString = CreatedRoadsAPI.namePrefixRailAndRoad;
+                break;
             }
 
 
