@@ -47,13 +47,14 @@ namespace UnityEngine
         {
             foreach (GameObject root in roots.ToArray()) DestroyNow(root);
             roots.Clear(); toDestroy.Clear(); routines.Clear(); invokes.Clear(); pendingStart.Clear();
-            assets.Clear(); buildList.Clear(); keysDown.Clear(); pendingLoads.Clear(); Log.Clear();
+            assets.Clear(); buildList.Clear(); keysDown.Clear(); pendingLoads.Clear();
             assetDepth = 0; frame = 0; loadingDepth = 0; sceneToLoad = null;
             activeScene = new SceneManagement.Scene("", -1);
             Time.time = 0; Time.timeScale = 1; Time.deltaTime = 0;
             Input.mousePosition = Vector3.zero;
             AudioListener.volume = 1;
             PlayerPrefs.DeleteAll();
+            Log.Clear();
         }
 
         /// <summary>The scenes of the build, in build order, each with the code that makes its objects.</summary>

@@ -137,8 +137,8 @@ namespace UnityEngine
                     if (oc.sqrMagnitude <= 1f + 1e-4f) continue;
                     float along = Vector3.Dot(oc, d);
                     float miss = oc.sqrMagnitude - along * along;
-                    if (miss > 1f) continue;
-                    float hit = along - (float)System.Math.Sqrt(1f - miss);
+                    if (miss > 1.0001f) continue;
+                    float hit = along - (float)System.Math.Sqrt(System.Math.Max(0f, 1f - miss));
                     if (hit < 0 || hit > best) continue;
                     best = hit; any = true;
                     hitInfo.transform = g.transform; hitInfo.distance = hit;
