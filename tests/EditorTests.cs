@@ -125,6 +125,8 @@ public class EditorTests : HostTest
             if (BlockOf(loco) != 29) Assert.True(indicator.enabled && indicator.color == Color.red);
         }
         Assert.Equal(new[] { 15, 16, 17, 29, 31, 43, 44, 45 }, visited.OrderBy(n => n));
+        Vector3 behind = loco.transform.position - Get("MainCameraTrainPrefab(Clone)").transform.position;
+        Assert.Equal(40, new Vector3(behind.x, 0, behind.z).magnitude, 1);
         SplineWalker wagon = loco.allLocomotorVagonsList[0].GetComponent<SplineWalker>();
         Assert.InRange(Vector3.Distance(wagon.transform.position, loco.transform.position), 4f, 12f);
     }

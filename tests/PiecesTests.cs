@@ -39,6 +39,7 @@ public class PiecesTests : HostTest
         RunUntil(() => loco.speed == 0, 12);
         Assert.Equal(T(8), BlockOf(loco));
         Assert.Contains(Engine.Log, l => l.EndsWith("plays once doors"));
+        Assert.Contains(Engine.Log, l => l.EndsWith("plays once stopping"));
         float waited = RunUntil(() => loco.speed > 0, 25);
         Assert.InRange(waited, 19.5f, 20.5f);
         RunUntil(() => loco.speed == 5, 5);
