@@ -73,7 +73,10 @@ public class EditorTests : HostTest
         Assert.Equal("basePlaneBordered", TileSprite(3));
         Assert.Equal("RailAndRoad_Loop1", Comp<Text>("TextAssetName").text);
 
+        // While the list is open the grid takes no clicks.
         Click("ButtonOpenCreatedTracks");
+        Click("base(5)");
+        Assert.Equal("basePlaneBordered", TileSprite(5));
         Click("RailAndRoad_Loop1");
         Engine.RunFrame();
         Assert.Equal("curve_0", TileSprite(3));
