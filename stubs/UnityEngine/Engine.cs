@@ -92,11 +92,10 @@ namespace UnityEngine
         {
             foreach (GameObject root in roots.ToArray()) if (!root.keep) DestroyNow(root);
             activeScene = new SceneManagement.Scene(buildList[index].Key, index);
-            int before = roots.Count;
             loadingDepth++;
             try { buildList[index].Value(); }
             finally { loadingDepth--; }
-            foreach (GameObject root in roots.ToArray()) if (!root.keep || roots.IndexOf(root) >= before) Activate(root);
+            foreach (GameObject root in roots.ToArray()) Activate(root);
         }
 
         // ---------------- lifecycle ----------------
@@ -339,7 +338,7 @@ namespace UnityEngine
 
         static void Pointer<T>(GameObject target, Action<T> call)
         {
-            foreach (Component c in target.components.ToArray()) if (c is T h) call(h);
+            foreach (T h in target.GetComponents<T>()) call(h);
         }
 
         public static void Slide(GameObject target, float value)
@@ -390,10 +389,9 @@ namespace UnityEngine
         {
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             if (src is null) return original;
-            Transform t = src.transform;
-            return Copy(original, t.position, t.rotation, false);
+            return Copy(original, src.transform.position, src.transform.rotation);
         }
-        internal static T Copy<T>(T original, Vector3 position, Quaternion rotation, bool place = true) where T : Object
+        internal static T Copy<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -409,8 +407,8 @@ namespace UnityEngine
             }
             finally { assetDepth = savedDepth; loadingDepth--; }
             copy.name = src.name + "(Clone)";
-            if (place) { copy.transform.position = position; copy.transform.rotation = rotation; }
-            else { copy.transform.localPosition = src.transform.position; copy.transform.localRotation = src.transform.rotation; copy.transform.localScale = src.transform.lossyScale; }
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             if (copy.activeInHierarchy) Activate(copy);
             return original is GameObject ? (T)(object)copy : (T)map[original];
         }

@@ -34,8 +34,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return Engine.Copy(original); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T copy = Engine.Copy(original, position, rotation);
-            return copy;
+            return Engine.Copy(original, position, rotation);
         }
         public static void Destroy(Object obj) { if (obj) Engine.toDestroy.Add(obj); }
         public static void DontDestroyOnLoad(Object obj)

@@ -24,25 +24,17 @@ namespace UnityEngine.Events
             return copy;
         }
 
-        static MethodInfo Find(Type type, string method, int parameters)
-        {
-            for (Type k = type; k != null; k = k.BaseType)
-                foreach (MethodInfo c in k.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (c.Name == method && c.GetParameters().Length == parameters) return c;
-            return null;
-        }
-
         protected void InvokePersistent(object value, bool hasValue)
         {
             foreach (var p in persistent.ToArray())
             {
                 if (!p.target) continue;
                 object arg = p.arg ?? (hasValue ? value : null);
-                MethodInfo m = Find(p.target.GetType(), p.method, arg == null ? 0 : 1);
-                if (m == null && p.arg == null && arg != null) { m = Find(p.target.GetType(), p.method, 0); arg = null; }
+                MethodInfo m = Engine.FindMessage(p.target.GetType(), p.method, arg);
                 if (m == null) { Debug.LogError("No method " + p.method + " on " + p.target.name); continue; }
-                if (p.target is MonoBehaviour b) Engine.Invoke(m, b, arg == null ? null : new[] { arg });
-                else m.Invoke(p.target, arg == null ? null : new[] { arg });
+                object[] args = m.GetParameters().Length == 1 ? new[] { arg } : null;
+                if (p.target is MonoBehaviour b) Engine.Invoke(m, b, args);
+                else m.Invoke(p.target, args);
             }
         }
     }
