@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using GallaDex.TrackAndTrainFramework;
 using UnityEngine;
 using Xunit;
-using API = GallaDex.TrackAndTrainFramework.CreatedRoadsAPI;
 using Ads = ExternalAndroidController;
 
 public class AdTests : HostTest
@@ -114,13 +112,5 @@ public class AdTests : HostTest
             Assert.True(Ads.Inter.OddsEvent(1));
             Assert.False(Ads.Inter.OddsEvent(-1));
         }
-    }
-
-    [Fact]
-    public void RailAndRoadNamesAreListedAlone()
-    {
-        CommonStaticData.saveStringList(new System.Collections.Generic.List<string> { "base(1)#rail_0" }, "RailAndRoad_Loop");
-        CommonStaticData.saveStringList(new System.Collections.Generic.List<string> { "base(1)#kerb" }, "trackData_Race");
-        Assert.Equal(new[] { "Loop" }, API.getSingleCreatedRoadsOnlyName(API.TrackTypeAPI.RailAndRoad));
     }
 }

@@ -20,6 +20,7 @@ public class TrackFilesTests : EngineTest
         Assert.Equal(new[] { "RailAndRoad_Loop", "trackData_Race" }, API.getAllCreatedRoads().OrderBy(s => s));
         Assert.Equal(new[] { "Loop", "Race" }, API.getAllCreatedRoadsOnlyName().OrderBy(s => s));
         Assert.Equal(new[] { "Race" }, API.getSingleCreatedRoadsOnlyName(API.TrackTypeAPI.RedAndYellowRaceTrack));
+        Assert.Equal(new[] { "Loop" }, API.getSingleCreatedRoadsOnlyName(API.TrackTypeAPI.RailAndRoad));
 
         var parts = API.getCompleteListOfTrackParts("Race", API.TrackTypeAPI.RedAndYellowRaceTrack);
         Assert.Equal("5", parts.Single().partPositionIdx);

@@ -249,6 +249,10 @@ namespace GallaDex.TrackAndTrainFramework
                     string tmpName = System.IO.Path.GetFileName(fileName);
                     string[] parts = tmpName.Split('_');
 
+                    if (parts[1].Contains(".png"))
+                    {
+                        continue;
+                    }
 
                     allRoads.Add(parts[1]);
                 }
