@@ -18,17 +18,18 @@ public class PlayModeTests : HostTest
     [Fact]
     public void ChoiceListShowsEveryLayoutWithLocksOverRowsTwoToFive()
     {
-        OpenChoice();
+        StartGame();
+        Host.Command("click ButtonPlayGameChooseTheTrack");
+        // Typed right after the scene opens: the lock is already drawn over its row.
+        Host.Command("click Crossings");
+        Assert.NotNull(Host.Named("CanvasTrackChoice"));
+        Assert.Null(Host.Named("trainLocomotor_29"));
         Transform content = Get("ContentCreatedassetDataRoot").transform;
         Assert.Equal(7, content.childCount);
         Assert.Equal("Crossings", content.GetChild(2).Find("TextAssetName").GetComponent<Text>().text);
         Assert.Equal(14, content.GetChild(2).Find("ImageTrackType").GetComponent<RawImage>().texture.width);
         for (int i = 2; i < 6; i++) Assert.Equal(content.GetChild(i).position, Get("PathWay" + i).transform.position);
         Assert.Null(Host.Named("PathWay1"));
-
-        Click("Crossings");
-        Assert.NotNull(Host.Named("CanvasTrackChoice"));
-        Assert.Null(Host.Named("trainLocomotor_29"));
 
         Engine.Toggle(Get("ToggleMoveTrainAtStart"));
         Click("Loop");

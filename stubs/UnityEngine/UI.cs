@@ -149,10 +149,11 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable { public string text = ""; }
 
-    /// <summary>Stacks its children downwards, spacing apart, as a layout pass would.</summary>
+    /// <summary>Stacks its children downwards, spacing apart, as a layout pass would, from its first frame's Start on.</summary>
     public class VerticalLayoutGroup : MonoBehaviour
     {
         public float spacing = 40;
+        void Start() { LateUpdate(); }
         void LateUpdate()
         {
             int i = 0;
