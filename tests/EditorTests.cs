@@ -144,6 +144,7 @@ public class EditorTests : HostTest
         Click("TrainSpeedUp");
         Click("TrainSpeedUp");
         Assert.Equal(5, loco.speed);
+        Assert.True(loco.soundController._audioBackground.isPlaying);
         Engine.Run(2f);
         Click("TrainSpeedUp");
         Assert.Equal(10, loco.speed);

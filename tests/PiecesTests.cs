@@ -181,11 +181,13 @@ public class PiecesTests : HostTest
         Vector3 stopped = behind.transform.position;
         Engine.Run(2);
         Assert.Equal(stopped, behind.transform.position);
+        Assert.False(behind.soundController._audioBackground.isPlaying);
         Assert.True(ahead.transform.position.z - behind.transform.position.z < 30 + 30);
 
         Click("ButtonChangeCamera");
         Speed("TrainSpeedUp", 2);
         RunUntil(() => behind.canMove, 20);
+        Assert.True(behind.soundController._audioBackground.isPlaying);
         Engine.Run(1);
         Assert.True(behind.transform.position.z > stopped.z);
     }

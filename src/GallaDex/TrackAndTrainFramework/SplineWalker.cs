@@ -228,6 +228,10 @@ namespace GallaDex.TrackAndTrainFramework
 		}
 
 		void OnNotColliding() {
+			if (canMove == false && speed > 0) {
+				soundController.setBackgroundSound(true);
+				setWheelAnimations(true);
+			}
 			canMove = true;                
 
 		}
@@ -807,9 +811,8 @@ namespace GallaDex.TrackAndTrainFramework
 				if (speed < 55) {
 					speed += 5;
 				}
-				// One step up from 0 gives exactly 5, which moves the train without starting sound
-				// or wheels.
-				if (speed > 5) {
+				// One step up from 0 gives 5, which already starts sound and wheels.
+				if (speed > 0) {
 					soundController.setBackgroundSound(true);
 					setWheelAnimations(true);
 				}
