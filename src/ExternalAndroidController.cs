@@ -102,7 +102,8 @@ public class ExternalAndroidController : MonoBehaviour
 
         //第一次运行操作
         StartCoroutine(TestFirstOpen());
-        StartCoroutine(NTController());
+        StopCoroutine("NTController");
+        StartCoroutine("NTController");
     }
 
 

@@ -35,11 +35,12 @@ public class GameTimeController : MonoBehaviour
     //初始化
     public void Init()
     {
-        // Each call resets time and, for GUANGGAOBAO, starts another EveryVideoByTime.
+        // Each call resets time and, for GUANGGAOBAO, restarts the one EveryVideoByTime.
         time = 0;
+        StopCoroutine("EveryVideoByTime");
         if (ExternalAndroidController.Inter.G_gameType == ExternalAndroidController.GameType.GUANGGAOBAO)
         {
-            StartCoroutine(EveryVideoByTime());
+            StartCoroutine("EveryVideoByTime");
         }
     }
     // Update is called once per frame

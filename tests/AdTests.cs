@@ -63,6 +63,14 @@ public class AdTests : HostTest
         Engine.Run(0.5f);
         Assert.Equal(shown + 1, Count("showPushAd()"));
         Assert.Equal(hidden + 1, Count("hidePushAd()"));
+
+        // After a second pass through Load one poller is left: leaving the menu hides the ad once.
+        GameSceneInit.LoadScene("MainMenu");
+        Engine.Run(1.5f);
+        hidden = Count("hidePushAd()");
+        Click("ButtonCreatePlayMode");
+        Engine.Run(0.5f);
+        Assert.Equal(hidden + 1, Count("hidePushAd()"));
     }
 
     [Fact]
@@ -77,6 +85,10 @@ public class AdTests : HostTest
         Assert.Equal(0, Count("showVideoAd()"));
         Engine.Run(62);
         Assert.Equal(2, Count("showVideoAd()"));
+        // A second pass through Load starts the minute again instead of adding a second timer.
+        GameSceneInit.LoadScene("MainMenu");
+        Engine.Run(62);
+        Assert.Equal(3, Count("showVideoAd()"));
     }
 
     [Fact]
