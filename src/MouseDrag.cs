@@ -14,6 +14,8 @@ public class MouseDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     //鼠标点击并开始拖动的瞬间
     public void OnBeginDrag(PointerEventData eventData)
     {
+        // No offset until PosUpdate has measured one for this drag, so an earlier drag's last move is not repeated.
+        pos = Vector3.zero;
 
         // Started by name so the name-based StopCoroutine in OnEndDrag can stop it.
         StartCoroutine("PosUpdate");

@@ -210,5 +210,7 @@ public class EditorTests : HostTest
         Vector3 panel = Get("PanelCreatedTracks").transform.position;
         Engine.Drag(Get("PanelCreatedTracks"), 30, -20);
         Assert.Equal(panel + new Vector3(30, -20, 0), Get("PanelCreatedTracks").transform.position);
+        Engine.Drag(Get("PanelCreatedTracks"), -10, 5);
+        Assert.Equal(panel + new Vector3(20, -15, 0), Get("PanelCreatedTracks").transform.position);
     }
 }

@@ -363,7 +363,8 @@ namespace UnityEngine
             RunFrame();
         }
 
-        /// <summary>Presses on the object, drags the pointer by (dx, dy) over some frames and lets go.</summary>
+        /// <summary>Presses on the object, drags the pointer by (dx, dy) over some frames and lets go. The first
+        /// OnDrag comes in the same frame as OnBeginDrag.</summary>
         public static void Drag(GameObject target, float dx, float dy)
         {
             const int steps = 5;
@@ -371,6 +372,7 @@ namespace UnityEngine
             Input.mousePosition = target.transform.position;
             Pointer<IPointerDownHandler>(target, h => h.OnPointerDown(e));
             Pointer<IBeginDragHandler>(target, h => h.OnBeginDrag(e));
+            Pointer<IDragHandler>(target, h => h.OnDrag(e));
             RunFrame();
             for (int i = 0; i < steps; i++)
             {
