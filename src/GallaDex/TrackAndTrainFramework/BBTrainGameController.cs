@@ -398,8 +398,8 @@ namespace GallaDex.TrackAndTrainFramework
         string getValueBetweenChar(char first, char second, string completeString)
         {
             string result   = string.Empty;
-            int firstValue  = 0;
-            int secondValue = 0;
+            int firstValue  = -1;
+            int secondValue = completeString.Length;
             if(completeString.IndexOf(first) != -1){
                 firstValue = completeString.IndexOf(first);
             }

@@ -204,8 +204,8 @@ namespace GallaDex.TrackAndTrainFramework
 		public static string getValueBetweenChar(char first, char second, string completeString)
 		{
 			string matchString = string.Empty;
-			int val1 = 0;
-			int val2 = 0;
+			int val1 = -1;
+			int val2 = completeString.Length;
 
 			 if (completeString.IndexOf(first) != -1)
 			{
