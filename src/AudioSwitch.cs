@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class AudioLissssss : MonoBehaviour
+public class AudioSwitch : MonoBehaviour
 {
     public Image ige;//图片
     public AudioListener MainCamera;

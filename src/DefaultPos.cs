@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 
 //元素位置修正
-public class DefunltPos : MonoBehaviour
+public class DefaultPos : MonoBehaviour
 {
 
 

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-public class AddMedhods : MonoBehaviour
+public class AddMethods : MonoBehaviour
 {
     GameObject __UICanvasCreateSlotRotors;
     Button btn;
