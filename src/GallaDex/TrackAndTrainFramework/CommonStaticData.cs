@@ -231,26 +231,26 @@ namespace GallaDex.TrackAndTrainFramework
 
 			if (go == null) { return; }
 
-			Button test = go.GetComponent<Button>();
+			Button button = go.GetComponent<Button>();
 
-			if (test)
+			if (button)
 			{
-				test.interactable = wantActive;
+				button.interactable = wantActive;
 			}
 
-			BBUIButtonMessageForUUI test2 = go.GetComponent<BBUIButtonMessageForUUI>();
+			BBUIButtonMessageForUUI buttonMessage = go.GetComponent<BBUIButtonMessageForUUI>();
 
-			if (test2)
+			if (buttonMessage)
 			{
 
-				test2.GetComponent<BBUIButtonMessageForUUI>().enabled = wantActive;
+				buttonMessage.GetComponent<BBUIButtonMessageForUUI>().enabled = wantActive;
 			}
 		}
 
-		public static void setButtonList(UnityEngine.UI.Button[] go, bool wantActive)
+		public static void setButtonList(UnityEngine.UI.Button[] buttons, bool wantActive)
 		{
 
-			foreach (Button _button in go)
+			foreach (Button _button in buttons)
 			{
 				setButton(_button.gameObject, wantActive);
 			}

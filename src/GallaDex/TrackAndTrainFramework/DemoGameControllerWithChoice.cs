@@ -350,11 +350,11 @@ public class DemoGameControllerWithChoice : MonoBehaviour {
             newCameraHeight = m_playerTrainLocomotorCameraSettings.y;
         }
         // The train object's name must contain '_' with its index after it, for example "loco_2"
-        // gives "2". Otherwise bla[1] throws.
-        string[] bla = playerVehicles[activeCamera].transform.name.Split(new char[] {
+        // gives "2". Otherwise splitted[1] throws.
+        string[] splitted = playerVehicles[activeCamera].transform.name.Split(new char[] {
             '_'
         });
-        currentCameraIsOnTrainIdx = bla[1];
+        currentCameraIsOnTrainIdx = splitted[1];
         smoothFollowOnCamera.distance = newCameraDistance;
         smoothFollowOnCamera.height = newCameraHeight;
         smoothFollowOnCamera.rotationDamping = m_playerTrainLocomotorCameraSettings.z;
@@ -383,12 +383,12 @@ public class DemoGameControllerWithChoice : MonoBehaviour {
                 }
                 playerVehiclesData[i].previousPos = idx;
                 listOfTrainIndicatorOnStationPanel[idx].enabled = true;
-                string[] tt = playerVehiclesData[i].locomotorName.Split(new char[] {
+                string[] splitted = playerVehiclesData[i].locomotorName.Split(new char[] {
                     '_'
                 });
                 // Red marks the train the camera follows, yellow marks the others. The followed
                 // train also becomes the target of the speed buttons.
-                if (tt[1] == currentCameraIsOnTrainIdx) {
+                if (splitted[1] == currentCameraIsOnTrainIdx) {
                     listOfTrainIndicatorOnStationPanel[idx].color = Color.red;
                     currentActiveLocomotor = playerVehicles[i];
                 } else {
@@ -433,14 +433,14 @@ public class DemoGameControllerWithChoice : MonoBehaviour {
     /// which includes having no trains, and then the repeating check stops.
     /// </summary>
     void checkForGameOver() {
-        bool isTrainStopped = false;
+        bool isTrainMoving = false;
         foreach(CreatedRoadsAPI.PlayerVehiclesData pvd in playerVehiclesData){
             if(pvd._splineWalker.speed > 0) {
-                isTrainStopped = true;
+                isTrainMoving = true;
                 break;
             }
         }
-        if (!isTrainStopped) {
+        if (!isTrainMoving) {
             GameOverPanel.SetActive(true);
             CancelInvoke("checkForGameOver");     
         }
