@@ -14,8 +14,6 @@ public class AudioSwitch : MonoBehaviour
     // Use this for initialization
     public void Start()
     {
-        if (!MainCamera) { }
-
         if (!ige)
         {
             ige = this.gameObject.GetComponent<Image>();

@@ -200,11 +200,9 @@ public class ExternalAndroidController : MonoBehaviour
 
         // AllDay holds every launch date as '/'-joined long date strings in the device culture; a
         // date not found counts as a new day and is appended.
-        if (!PlayerPrefs.GetString("AllDay").Contains(System.DateTime.Now.ToLongDateString().ToString()))
+        if (!PlayerPrefs.GetString("AllDay").Contains(System.DateTime.Now.ToLongDateString()))
         {//有新增的时间
-            string json = PlayerPrefs.GetString("AllDay");
-
-            PlayerPrefs.SetString("AllDay", json + '/' + DateTime.Now.ToLongDateString().ToString());
+            PlayerPrefs.SetString("AllDay", PlayerPrefs.GetString("AllDay") + '/' + DateTime.Now.ToLongDateString());
 
             return true;
         }

@@ -47,7 +47,7 @@ public class GameSceneInit : MonoBehaviour
         if (sliderValue > slider.value)
             slider.value = sliderValue;
         else
-            slider.value += +0.5f * Time.deltaTime;//记录异步加载进度
+            slider.value += 0.5f * Time.deltaTime;//记录异步加载进度
     }
     public static void LoadScene(string sceneName)
     {

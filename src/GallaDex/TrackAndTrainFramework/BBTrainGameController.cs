@@ -216,7 +216,7 @@ namespace GallaDex.TrackAndTrainFramework
             // Only one piece is highlighted at a time: all go white, then the clicked one turns
             // green.
             foreach (Image container in trackPartImageContainerList){
-                container.GetComponent<Image>().color = Color.white;
+                container.color = Color.white;
             }
 
             _go.GetComponent<Image>().color                  = Color.green;
@@ -243,13 +243,13 @@ namespace GallaDex.TrackAndTrainFramework
                                     }
                                 }
                                 _go.GetComponent<SpriteRenderer>().sprite                      = currentSelectedTrackPartImage;
-                                _go.gameObject.GetComponent<BBOnCreateBaseController>().isEmpty = false;
+                                _go.GetComponent<BBOnCreateBaseController>().isEmpty = false;
                                 if(_go.GetComponent<SpriteRenderer>().sprite.texture.height == 256){
                                     _go.GetComponent<SpriteRenderer>().sprite.texture.Resize(512,512);
                                 }
                             } else {
                                 _go.GetComponent<SpriteRenderer>().sprite                      = currentSelectedTrackPartImage;
-                                _go.gameObject.GetComponent<BBOnCreateBaseController>().isEmpty = false;
+                                _go.GetComponent<BBOnCreateBaseController>().isEmpty = false;
                                 if(_go.GetComponent<SpriteRenderer>().sprite.texture.height == 256){
                                     _go.GetComponent<SpriteRenderer>().sprite.texture.Resize(512,512);
                                 }
@@ -257,7 +257,7 @@ namespace GallaDex.TrackAndTrainFramework
 
                         }else{
 				            _go.GetComponent<SpriteRenderer>().sprite                      = defaultSpriteOnTrackContainer;
-				            _go.gameObject.GetComponent<BBOnCreateBaseController>().isEmpty = true;
+				            _go.GetComponent<BBOnCreateBaseController>().isEmpty = true;
                         }
                         break;
                     case RailGameMode.Running:
@@ -397,7 +397,6 @@ namespace GallaDex.TrackAndTrainFramework
         /// </summary>
         string getValueBetweenChar(char first, char second, string completeString)
         {
-            string result   = string.Empty;
             int firstValue  = -1;
             int secondValue = completeString.Length;
             if(completeString.IndexOf(first) != -1){
@@ -406,8 +405,7 @@ namespace GallaDex.TrackAndTrainFramework
             if(completeString.IndexOf(second) != -1){
                 secondValue = completeString.IndexOf(second);
             }
-            result          = completeString.Substring(firstValue + 1,secondValue - firstValue - 1);
-            return result;
+            return completeString.Substring(firstValue + 1,secondValue - firstValue - 1);
         }
 
 	    /// <summary>
@@ -493,7 +491,7 @@ namespace GallaDex.TrackAndTrainFramework
                 GameObject createdPrefab = Resources.Load("CreatedAssetDataItemCreateRunTime") as GameObject;
                 GameObject sourceContainer = GameObject.Find("ContentCreatedassetDataRoot");
                 for (int k = 0; k < createdAssetList.Count; k++) {
-                    GameObject newDataRaw = (GameObject)Instantiate(createdPrefab);
+                    GameObject newDataRaw = Instantiate(createdPrefab);
                     Debug.Log(gameObject.name);
                     if(sourceContainer != null)
                     {
@@ -504,7 +502,7 @@ namespace GallaDex.TrackAndTrainFramework
                     {
                         Texture2D texture = CommonStaticData.getTextureFromFile(createdAssetList[k]);
                         newDataRaw.transform.Find("ImageTrackType").GetComponent<RawImage>().enabled = true;
-                        newDataRaw.transform.Find("ImageTrackType").GetComponent<RawImage>().texture = (Texture)texture;
+                        newDataRaw.transform.Find("ImageTrackType").GetComponent<RawImage>().texture = texture;
                     }
                     // The load button takes the layout name, because gotLoadAssetButtonClick and
                     // deleteFile read the name from the clicked object.
@@ -522,7 +520,7 @@ namespace GallaDex.TrackAndTrainFramework
                 }
                 GameObject emptyPrefab = Resources.Load("CreatedAssetsItemNodata") as GameObject;
                 GameObject sourceContainerEmpty = GameObject.Find("ContentCreatedassetDataRoot");
-                GameObject newDataRawEmpty = (GameObject)Instantiate(emptyPrefab);
+                GameObject newDataRawEmpty = Instantiate(emptyPrefab);
                 newDataRawEmpty.transform.SetParent(sourceContainerEmpty.transform, false);
                 newDataRawEmpty.transform.Find("ImageTrackType").GetComponent<Image>().sprite = imageCreatedAsset;
             }

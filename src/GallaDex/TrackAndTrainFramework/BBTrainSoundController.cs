@@ -18,7 +18,7 @@ namespace GallaDex.TrackAndTrainFramework
         /// this object's AudioSource.
         /// </summary>
         void Awake(){
-		    GameObject Loadedprefab = Instantiate( Resources.Load("trainBackgroundSound")) as GameObject;;
+		    GameObject Loadedprefab = Instantiate( Resources.Load("trainBackgroundSound")) as GameObject;
 		    _audioBackground =  Loadedprefab.GetComponent<AudioSource>();
 	    }
 

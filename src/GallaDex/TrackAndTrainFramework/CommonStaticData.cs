@@ -108,8 +108,6 @@ namespace GallaDex.TrackAndTrainFramework
 				toReturn = new Texture2D(4, 4);
 				toReturn.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/" + _fileName + ".png"));
 			}
-			else
-			{ }
 
 
 			return toReturn;
@@ -125,21 +123,16 @@ namespace GallaDex.TrackAndTrainFramework
 		}
 		public static void saveStringToFile(string fileName, string val)
 		{
-			string strToSave = val;
 			// WriteLine adds a newline, so readOneLineFromFile returns the text with that trailing
 			// newline.
 			StreamWriter writer = new StreamWriter(Application.persistentDataPath + "/" + fileName);
-			writer.WriteLine(strToSave);
+			writer.WriteLine(val);
 			writer.Close();
 		}
 
 		public static string readOneLineFromFile(string fileName)
 		{
-			string toReturn = "0";
-			{
-				toReturn = File.ReadAllText(Application.persistentDataPath + "/" + fileName);
-			}
-			return toReturn;
+			return File.ReadAllText(Application.persistentDataPath + "/" + fileName);
 		}
 
 		public static void saveStringList(List<string> dataList, string fileName)
@@ -172,13 +165,7 @@ namespace GallaDex.TrackAndTrainFramework
 		public static bool _fileExists(string fileName)
 		{
 
-			bool toReturn = false;
-
-			if (File.Exists(Application.persistentDataPath + "/" + fileName))
-			{
-				return true;
-			}
-			return toReturn;
+			return File.Exists(Application.persistentDataPath + "/" + fileName);
 
 		}
 
@@ -191,8 +178,7 @@ namespace GallaDex.TrackAndTrainFramework
 		public static String[] getAllDirFiles()
 		{
 
-			String[] toReturn = System.IO.Directory.GetFiles(Application.persistentDataPath + "/");
-			return toReturn;
+			return System.IO.Directory.GetFiles(Application.persistentDataPath + "/");
 		}
 
 		public static void deleteFile(string fileName)
@@ -203,7 +189,6 @@ namespace GallaDex.TrackAndTrainFramework
 
 		public static string getValueBetweenChar(char first, char second, string completeString)
 		{
-			string matchString = string.Empty;
 			int val1 = -1;
 			int val2 = completeString.Length;
 
@@ -218,9 +203,7 @@ namespace GallaDex.TrackAndTrainFramework
 
 			// For example, "(a,b)" with '(' and ')' gives val1 0 and val2 4, so Substring(1, 3) is
 			// "a,b".
-			matchString = completeString.Substring(val1 + 1, val2 - val1-1);
-
-			return matchString;
+			return completeString.Substring(val1 + 1, val2 - val1-1);
 		}	
 
 		/// <summary>
@@ -243,11 +226,11 @@ namespace GallaDex.TrackAndTrainFramework
 			if (buttonMessage)
 			{
 
-				buttonMessage.GetComponent<BBUIButtonMessageForUUI>().enabled = wantActive;
+				buttonMessage.enabled = wantActive;
 			}
 		}
 
-		public static void setButtonList(UnityEngine.UI.Button[] buttons, bool wantActive)
+		public static void setButtonList(Button[] buttons, bool wantActive)
 		{
 
 			foreach (Button _button in buttons)

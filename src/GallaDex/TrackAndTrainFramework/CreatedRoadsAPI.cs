@@ -274,7 +274,6 @@ namespace GallaDex.TrackAndTrainFramework
                 case TrackTypeAPI.HQDRoad:
                     if (CommonStaticData._fileExists(namePrefixHQDRoad + trackName))
                     {
-                        tmpList = new List<string>();
                         tmpList = CommonStaticData.getStringList(namePrefixHQDRoad + trackName);
                     }
                 break;
@@ -282,7 +281,6 @@ namespace GallaDex.TrackAndTrainFramework
                 case TrackTypeAPI.RedAndYellowRaceTrack:
                     if (CommonStaticData._fileExists(namePrefixRaceTrack + trackName))
                     {
-                        tmpList = new List<string>();
                         tmpList = CommonStaticData.getStringList(namePrefixRaceTrack + trackName);
                     }
                 break;
@@ -290,7 +288,6 @@ namespace GallaDex.TrackAndTrainFramework
                 case TrackTypeAPI.SimpleCityRoad:
                     if (CommonStaticData._fileExists(namePrefixSimpleCityRoad + trackName))
                     {
-                        tmpList = new List<string>();
                         tmpList = CommonStaticData.getStringList(namePrefixSimpleCityRoad + trackName);
                     }
                 break;
@@ -298,7 +295,6 @@ namespace GallaDex.TrackAndTrainFramework
                 case TrackTypeAPI.KartTrack:
                     if (CommonStaticData._fileExists(namePrefixKartTrack + trackName))
                     {
-                        tmpList = new List<string>();
                         tmpList = CommonStaticData.getStringList(namePrefixKartTrack + trackName);
                     }
                 break;
@@ -1536,7 +1532,7 @@ namespace GallaDex.TrackAndTrainFramework
 
 
             //---->>> istantiate station model and disable tiles if needed --->!!!!!!!!!!!
-            startGameDataContainer.CompleteRealBaseTrack = GameObject.Instantiate(startGameDataContainer.CompleteRealBaseTrack, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            startGameDataContainer.CompleteRealBaseTrack = GameObject.Instantiate(startGameDataContainer.CompleteRealBaseTrack, new Vector3(0, 0, 0), Quaternion.identity);
             if (startGameDataContainer.removeTrackContainerTiles)
             {
                 MeshRenderer[] tmp = startGameDataContainer.CompleteRealBaseTrack.GetComponentsInChildren<MeshRenderer>();
@@ -1562,7 +1558,7 @@ namespace GallaDex.TrackAndTrainFramework
                     // then throws. A base marked non-empty with no sprite throws here at
                     // .sprite.name.
                     GameObject tmp2 = Resources.Load("RoadAndTrainPrefabs/" + tmpBaseTransform.GetComponent<SpriteRenderer>().sprite.name) as GameObject;
-                    GameObject instanceRailBlock = GameObject.Instantiate(tmp2) as GameObject;
+                    GameObject instanceRailBlock = GameObject.Instantiate(tmp2);
 
                     DataOnTrainBlock dataBlock;
                     dataBlock = instanceRailBlock.GetComponent<DataOnTrainBlock>();
@@ -1763,7 +1759,7 @@ namespace GallaDex.TrackAndTrainFramework
             {
                 //set the main camera --->
 
-                startGameDataContainer.MainCameraTrainPrefab = GameObject.Instantiate(startGameDataContainer.MainCameraTrainPrefab) as GameObject;
+                startGameDataContainer.MainCameraTrainPrefab = GameObject.Instantiate(startGameDataContainer.MainCameraTrainPrefab);
 
                 //-being part !!!
                 List<pathNodes> allpathNodes = new List<pathNodes>();

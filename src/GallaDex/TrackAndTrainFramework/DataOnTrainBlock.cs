@@ -1,4 +1,3 @@
-using GallaDex.TrackAndTrainFramework;
 using UnityEngine;
 using UnityEngine.UI;
 

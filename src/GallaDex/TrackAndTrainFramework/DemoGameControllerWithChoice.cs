@@ -237,26 +237,25 @@ public class DemoGameControllerWithChoice : MonoBehaviour {
     /// entry from Resources.
     /// </summary>
     void popolateCreatedAssets() {
-        List < string > tempList = tracksList;
-        if (tempList.Count > 0) {
+        if (tracksList.Count > 0) {
             GameObject _prefabButton = ToPlayTrackDataItemPrefab;
             GameObject contentToPopolate = GameObject.Find("ContentCreatedassetDataRoot");
-            for (int i = 0; i < tempList.Count; i++) {
-                GameObject spawnedPrefab = Instantiate(_prefabButton) as GameObject;
+            for (int i = 0; i < tracksList.Count; i++) {
+                GameObject spawnedPrefab = Instantiate(_prefabButton);
                 spawnedPrefab.transform.SetParent(contentToPopolate.transform, false);
-                spawnedPrefab.transform.Find("TextAssetName").GetComponent < Text > ().text = tempList[i];
+                spawnedPrefab.transform.Find("TextAssetName").GetComponent < Text > ().text = tracksList[i];
                 // The 4x4 size is only a start value; LoadImage resizes the texture to the decoded
                 // image.
                 Texture2D gridPicture = new Texture2D(4, 4);
                 gridPicture.LoadImage(tracksDataContainer.tracksDataList[i].bytes);
                 spawnedPrefab.transform.Find("ImageTrackType").GetComponent < RawImage > ().texture = gridPicture;
-                spawnedPrefab.transform.Find("ButtonPlayTrack").GetComponent < Button > ().gameObject.name = tempList[i];
+                spawnedPrefab.transform.Find("ButtonPlayTrack").GetComponent < Button > ().gameObject.name = tracksList[i];
             }
         } else {
             Sprite myNewSprite = null;
             GameObject _prefabButton = Resources.Load("CreatedAssetsItemNodata") as GameObject;
             GameObject contentToPopolate = GameObject.Find("ContentCreatedassetDataRoot");
-            GameObject spawnedPrefab = Instantiate(_prefabButton) as GameObject;
+            GameObject spawnedPrefab = Instantiate(_prefabButton);
             spawnedPrefab.transform.SetParent(contentToPopolate.transform, false);
             spawnedPrefab.transform.Find("ImageTrackType").GetComponent < Image > ().sprite = myNewSprite;
         }
@@ -404,12 +403,12 @@ public class DemoGameControllerWithChoice : MonoBehaviour {
     /// </summary>
     void gotClickOnTrackPartContainer(GameObject _go) {
         if (_go.GetComponent < SpriteRenderer > ().sprite.name.Contains("Swich")) {
-            string result = CommonStaticData.getValueBetweenChar(char.Parse("("), char.Parse(")"), _go.name);
+            string result = CommonStaticData.getValueBetweenChar('(', ')', _go.name);
             CreatedRoadsAPI.setRailSwitchOnRunnigMode(result, _go.GetComponent < SpriteRenderer > (), listOfRotateSwitchController);
         }
         if (_go.GetComponent < SpriteRenderer > ().sprite.name.Contains("DoubleToOne")) {
 
-            string result = CommonStaticData.getValueBetweenChar(char.Parse("("), char.Parse(")"), _go.name);
+            string result = CommonStaticData.getValueBetweenChar('(', ')', _go.name);
             foreach (GameObject go in trackPartsList) {
                 if (go.name == "railBlock_" + result) {
                     go.GetComponent < DataOnTrainBlock > ().gotChangeOneTwoSwitch();

@@ -104,7 +104,6 @@ namespace GallaDex.TrackAndTrainFramework
 
 				if (isLocomotor) {
 
-					pathNodes coolPathNodes = startingPathNodes;
 					_pathNodes = new pathNodes[_pathNodesGO.Length];
 
 					Debug.Log(_pathNodesGO.Length + " : locomotor direction : " + transform.forward + " ---------->> " + "currentPathNode : " + currentPathNode + " _pathNodes.Length : " + _pathNodes.Length);
@@ -116,12 +115,12 @@ namespace GallaDex.TrackAndTrainFramework
 						_pathNodes[i].idx = i;
 					}
 
-					currentPathNode = coolPathNodes.idx;
+					currentPathNode = startingPathNodes.idx;
 
 					// If nodes[2] does not lie straight ahead, the node order is reversed. A
 					// locomotive exactly on nodes[2] gives a zero magnitude and a NaN direction,
 					// which never compares equal, so the order is reversed.
-					Vector3 buffer = coolPathNodes.nodes[2].transform.position - transform.position;
+					Vector3 buffer = startingPathNodes.nodes[2].transform.position - transform.position;
 					float bufferMag = buffer.magnitude;
 					Vector3 normDiff = buffer / bufferMag;
 					if (V3Equal(normDiff, transform.forward)) {
