@@ -232,10 +232,9 @@ public static class Pieces
         return root;
     }
 
-    static void Mark(pathNodes path, int node, bNode.SwitchBlockSwitchSideType type)
-    {
-        path.transform.Find("node (" + node + ")").GetComponent<bNode>().switchBlockSwitchSideType = type;
-    }
+    static bNode Node(pathNodes path, int node) { return path.transform.Find("node (" + node + ")").GetComponent<bNode>(); }
+
+    static void Mark(pathNodes path, int node, bNode.SwitchBlockSwitchSideType type) { Node(path, node).switchBlockSwitchSideType = type; }
 
     /// <summary>Turn 0 is entered from the south; it goes on north, or turns east (west when inverse).</summary>
     static GameObject Switch(string name, int turns, bool inverse)
@@ -271,8 +270,8 @@ public static class Pieces
         pathNodes vert = Path(root.transform, "pathVert", Line(South, North, 5));
         foreach (int end in new[] { 0, 4 })
         {
-            oriz.transform.Find("node (" + end + ")").GetComponent<bNode>().crossStrightRailDirection = bNode.CrossStrightRailDirection.Horizontal;
-            vert.transform.Find("node (" + end + ")").GetComponent<bNode>().crossStrightRailDirection = bNode.CrossStrightRailDirection.Vertical;
+            Node(oriz, end).crossStrightRailDirection = bNode.CrossStrightRailDirection.Horizontal;
+            Node(vert, end).crossStrightRailDirection = bNode.CrossStrightRailDirection.Vertical;
         }
         return root;
     }

@@ -77,8 +77,10 @@ public static partial class Host
             MessageButton(name, "gotButtonClick", canvas);
         MessageButton("TrainSpeedUp", "gotClickOnTrainSpeed", canvas);
         MessageButton("TrainSpeedDown", "gotClickOnTrainSpeed", canvas);
-        NewSlider("SliderCameraDistance", canvas, 10, 100, 40).onValueChanged.AddPersistentListener(game, "OnChangeSliderCameraDistance", canvas.Find("SliderCameraDistance").GetComponent<Slider>());
-        NewSlider("SliderCameraHeight", canvas, 2, 60, 15).onValueChanged.AddPersistentListener(game, "OnChangeSliderCameraHeight", canvas.Find("SliderCameraHeight").GetComponent<Slider>());
+        Slider distance = NewSlider("SliderCameraDistance", canvas, 10, 100, 40);
+        distance.onValueChanged.AddPersistentListener(game, "OnChangeSliderCameraDistance", distance);
+        Slider height = NewSlider("SliderCameraHeight", canvas, 2, 60, 15);
+        height.onValueChanged.AddPersistentListener(game, "OnChangeSliderCameraHeight", height);
         game.GameOverPanel = Picture("GameOverPanel").gameObject;
         game.GameOverPanel.SetActive(false);
 
